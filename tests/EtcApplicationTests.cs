@@ -129,6 +129,23 @@ namespace Agilent.SA.EtcApplication.Tests
 		}
 
 		[Fact]
+		public void DisplayRegistersExportShowsTimingAdjustsRecallAndModeSetupHelp()
+		{
+			Start(0);
+
+			EtcAppDisplay display = new EtcAppDisplay(InstrumentStyle.Default, m_app);
+
+			SaveRecallService saveRecall = (SaveRecallService)InstrumentServiceProvider.GetService<ISaveRecallService>();
+			Assert.IsType<SoappExportPanel>(saveRecall.Panels[SaveRecallPanelType.Export + " ETC"]);
+			Assert.IsType<EtcTimingViewContainer>(display.ActiveMeasurementView);
+			RecallPanel recall = (RecallPanel)display.PanelBase.AppPanelProvider[typeof(RecallPanel)];
+			Assert.False(recall.TraceUpdateButton.Visible);
+			Assert.Equal("", recall.StateButton.SupplementalText);
+			display.ModeSetup();
+			Assert.Equal(5005, Assert.IsType<ModeSetupPanelBaseInfo>(display.PanelBase.ActivePanel).HelpContext);
+		}
+
+		[Fact]
 		public void RunAloneSaysItMustBeLaunchedFromXsa()
 		{
 			TextWriter stderr = Console.Error;
