@@ -121,6 +121,10 @@ namespace Agilent.SA.EtcApplication.Tests
 		[InlineData(0, -1, -10)]
 		[InlineData(10, -1, 0)]
 		[InlineData(3, 1, 10)]
+		[InlineData(-20, 1, -10)]
+		[InlineData(-10, 1, 0)]
+		[InlineData(-10, -1, -20)]
+		[InlineData(-20, -1, -50)]
 		public void StepKeysFollowTheOneTwoFiveSequence(double current, int steps, double expected)
 		{
 			Start(0);

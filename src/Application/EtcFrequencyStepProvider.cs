@@ -50,7 +50,7 @@ namespace Agilent.SA.EtcApplication
                 nextVal = CommonPPDSequence.NextVal(ZeroToInfinity,
                     this.resolution,
                     CommonPPDSequence.threePPD,
-                    direction);
+                    (direction == StepDirection.UP) ? StepDirection.DOWN : StepDirection.UP);
 		 
                 if (nextVal < 10) // Set 10 Hz as the minimum frequency
                 {
