@@ -20,7 +20,7 @@ namespace Agilent.SA.EtcApplication.Tests
 		private readonly EtcApplication m_app = new EtcApplication();
 		private readonly ScpiTree m_tree = new ScpiTree();
 
-		private IDataDictionary Start(double preampMaxFreq)
+		private IDataDictionary Initialize(double preampMaxFreq)
 		{
 			m_app.Initialize(new ApplicationInfo(preampMaxFreq), "TIM");
 			m_app.BuildScpi(m_tree);
@@ -35,7 +35,7 @@ namespace Agilent.SA.EtcApplication.Tests
 		[Fact]
 		public void InitializeAddsAndSelectsTimingAndJoinsTheModeState()
 		{
-			IDataDictionary data = Start(0);
+			IDataDictionary data = Initialize(0);
 
 			EtcTimingMeas timing = Assert.IsType<EtcTimingMeas>(m_app.CurrentMeasurement);
 			Assert.Same(timing, m_app.GetMeasurement("TIM"));
@@ -52,7 +52,7 @@ namespace Agilent.SA.EtcApplication.Tests
 		[Fact]
 		public void ScpiRunsInitPauseResumePeakQueriesAndCentresThePreselector()
 		{
-			Start(0);
+			Initialize(0);
 
 			Assert.Equal("Running", m_tree.Run(":INITiate[:IMMediate]"));
 			Assert.Equal("Paused", m_tree.Run(":INITiate:PAUSe"));
@@ -70,7 +70,7 @@ namespace Agilent.SA.EtcApplication.Tests
 		[Fact]
 		public void ModeStartEnablesPreampGainOnlyAndSelectsExternalGain()
 		{
-			Start(0);
+			Initialize(0);
 			Get<IRelativeAmplitudeParameter>("ExtGainPreampDb").Enabled = false;
 			Get<IEnumParameter>("ExtGainEnum").Value = ExtGain.MS;
 
@@ -89,7 +89,7 @@ namespace Agilent.SA.EtcApplication.Tests
 		[InlineData(3.6E9, true, ResourceCatalog.files.Common.CommonResources.AddingF27AnalogIfOptions)]
 		public void PresetEnablesAttenuatorAndSetsPreampByPlatform(double preampMaxFreq, bool preampEnabled, int messageId)
 		{
-			IDataDictionary data = Start(preampMaxFreq);
+			IDataDictionary data = Initialize(preampMaxFreq);
 			Get<IBooleanParameter>("Electrical Atten State").Enabled = false;
 
 			data.Preset();
@@ -106,7 +106,7 @@ namespace Agilent.SA.EtcApplication.Tests
 		[Fact]
 		public void KnobMovesCenterFrequencyByOneStepPerTurn()
 		{
-			Start(0);
+			Initialize(0);
 			Get<IFrequencyParameter>("Center Frequency Step").Value = 2.0E6;
 
 			IFrequencyParameter centerFreq = Get<IFrequencyParameter>("Center Frequency");
@@ -127,7 +127,7 @@ namespace Agilent.SA.EtcApplication.Tests
 		[InlineData(-20, -1, -50)]
 		public void StepKeysFollowTheOneTwoFiveSequence(double current, int steps, double expected)
 		{
-			Start(0);
+			Initialize(0);
 
 			Assert.Equal(expected, Get<IFrequencyParameter>("Center Frequency").StepKeyProvider.GetNextValue(current, steps));
 		}
@@ -135,7 +135,7 @@ namespace Agilent.SA.EtcApplication.Tests
 		[Fact]
 		public void DisplayRegistersExportShowsTimingAdjustsRecallAndModeSetupHelp()
 		{
-			Start(0);
+			Initialize(0);
 
 			EtcAppDisplay display = new EtcAppDisplay(InstrumentStyle.Default, m_app);
 

@@ -154,7 +154,12 @@ namespace Agilent.SA.Application
 				theTree.Add(":CALCulate:DATA" + trace + ":PEAKs?", () =>
 				{
 					double[] data = m_app.DataDictionary[key] as double[];
-					return data == null || data.Length == 0 ? "0" : "1," + data.Max() + "," + Array.IndexOf(data, data.Max());
+					if (data == null || data.Length == 0)
+					{
+						return "0";
+					}
+					double peak = data.Max();
+					return "1," + peak + "," + Array.IndexOf(data, peak);
 				});
 			}
 		}

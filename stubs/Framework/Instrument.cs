@@ -60,8 +60,8 @@ namespace Agilent.SA.InstInterfaces
 		public ApplicationInfo(double preampMaxFreq)
 		{
 			DataDictionary data = new DataDictionary();
-			Add(data, "Center Frequency", new FrequencyParameter { DefaultValue = 1.0E9 });
-			Add(data, "Center Frequency Step", new FrequencyParameter { DefaultValue = 1.0E6 });
+			Add(data, "Center Frequency", new FrequencyParameter { DefaultValue = 1.0E9, Value = 1.0E9 });
+			Add(data, "Center Frequency Step", new FrequencyParameter { DefaultValue = 1.0E6, Value = 1.0E6 });
 			foreach (string key in new[] { "ExtGainPreampDb", "ExtGainMsDb", "ExtGainBtsDb", "ExtGainMsLossDb", "ExtGainBtsLossDb" })
 			{
 				Add(data, key, new RelativeAmplitudeParameter());
@@ -71,7 +71,6 @@ namespace Agilent.SA.InstInterfaces
 			Add(data, "Internal Preamp", new BooleanParameter());
 			Add(data, "Internal Preamp Band", new EnumParameter<PreampBand>(false, null));
 			data.Add("PlatformDatabase", new Hashtable { { "PreampMaxFreq", preampMaxFreq } });
-			data.Preset();
 			DataDictionary = data;
 			InstrumentServiceProvider.AddService<ISaveRecallService>(new SaveRecallService());
 		}
