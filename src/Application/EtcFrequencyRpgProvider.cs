@@ -17,8 +17,7 @@ namespace Agilent.SA.EtcApplication
 		private IFrequencyParameter m_CenterFreq;
 
         // H/W RPG steps 200 ticks per full turn
-        const int _512_Ticks = 200;
-        const int TICKS = _512_Ticks;
+        const int TICKS = 200;
 
 		public EtcFrequencyRpgProvider(IDataDictionary state, ApplicationBase app, IFrequencyParameter centerFreq)
 		{
@@ -30,8 +29,7 @@ namespace Agilent.SA.EtcApplication
 		public double GetNextValue(double curVal, int rawTicks)
 		{
             double step = m_CenterFreq.Value / TICKS;
-            double result = curVal + (rawTicks * step);
-            return (double) result;
+            return curVal + (rawTicks * step);
         }
 	}
 }
