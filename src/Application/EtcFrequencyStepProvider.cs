@@ -45,9 +45,7 @@ namespace Agilent.SA.EtcApplication
                 if ((curVal >= -10) && (direction == StepDirection.UP))
                     return 0;
 
-                double ZeroToInfinity = Math.Abs(curVal);
-
-                nextVal = CommonPPDSequence.NextVal(ZeroToInfinity,
+                nextVal = CommonPPDSequence.NextVal(Math.Abs(curVal),
                     this.resolution,
                     CommonPPDSequence.threePPD,
                     (direction == StepDirection.UP) ? StepDirection.DOWN : StepDirection.UP);
@@ -81,9 +79,7 @@ namespace Agilent.SA.EtcApplication
                     CommonPPDSequence.threePPD,
                     direction);
 
-                {
-                    retVal = (nextVal > 10) ? nextVal : 10; // Set 10 Hz as the minimum frequency
-                }
+                retVal = (nextVal > 10) ? nextVal : 10; // Set 10 Hz as the minimum frequency
             }
 
             return retVal;
