@@ -187,7 +187,7 @@ namespace Agilent.SA.EtcApplication
 
 		private void GetPlatformInformation()
 		{
-			m_platformDB = ((Hashtable)(this.DataDictionary.SafeGet<Hashtable>("PlatformDatabase")));
+			m_platformDB = this.DataDictionary.SafeGet<Hashtable>("PlatformDatabase");
 		}
 
 		//This method adds the Data objects and some ScpiExtension methods.
