@@ -228,37 +228,37 @@ namespace Agilent.SA.EtcApplication
 
 		private void DataDictionary_Presetted(object sender, System.EventArgs e)
 		{
-			IBooleanParameter electricalAttenEnum = this.DataDictionary.SafeGet<IBooleanParameter>("Electrical Atten State");
+			IBooleanParameter electricalAttenState = this.DataDictionary.SafeGet<IBooleanParameter>("Electrical Atten State");
 
 			double maxFreq = (Double)(this.m_platformDB["PreampMaxFreq"]);
 
 			bool isPreampPresent = true;
-			if (maxFreq == 0.000000000)
+			if (maxFreq == 0.0)
 			{
 				isPreampPresent = false;
 			}
-			IBooleanParameter es = this.DataDictionary.SafeGet<IBooleanParameter>("Internal Preamp");
-			IEnumParameter ie = this.DataDictionary.SafeGet<IEnumParameter>("Internal Preamp Band");
+			IBooleanParameter internalPreamp = this.DataDictionary.SafeGet<IBooleanParameter>("Internal Preamp");
+			IEnumParameter internalPreampBand = this.DataDictionary.SafeGet<IEnumParameter>("Internal Preamp Band");
 
 			if (!isPreampPresent)
 			{
-				es.Enabled = false;
-				ie.Enabled = false;
+				internalPreamp.Enabled = false;
+				internalPreampBand.Enabled = false;
 
-				es.DisabledErrorMessage = Application.ApplicationResourceHelper.GetEnglishMessage(Application.ResourceCatalog.files.Common.CommonResources.InternalPreampNotPresentOnThisInstrument);
-				ie.DisabledErrorMessage = Application.ApplicationResourceHelper.GetEnglishMessage(Application.ResourceCatalog.files.Common.CommonResources.InternalPreampNotPresentOnThisInstrument);
+				internalPreamp.DisabledErrorMessage = Application.ApplicationResourceHelper.GetEnglishMessage(Application.ResourceCatalog.files.Common.CommonResources.InternalPreampNotPresentOnThisInstrument);
+				internalPreampBand.DisabledErrorMessage = Application.ApplicationResourceHelper.GetEnglishMessage(Application.ResourceCatalog.files.Common.CommonResources.InternalPreampNotPresentOnThisInstrument);
 			}
 			else
 			{
-				es.DisabledErrorMessage = Application.ApplicationResourceHelper.GetMessage(Application.ResourceCatalog.files.Common.CommonResources.AddingF27AnalogIfOptions);
-				ie.DisabledErrorMessage = Application.ApplicationResourceHelper.GetMessage(Application.ResourceCatalog.files.Common.CommonResources.AddingF27AnalogIfOptions);
+				internalPreamp.DisabledErrorMessage = Application.ApplicationResourceHelper.GetMessage(Application.ResourceCatalog.files.Common.CommonResources.AddingF27AnalogIfOptions);
+				internalPreampBand.DisabledErrorMessage = Application.ApplicationResourceHelper.GetMessage(Application.ResourceCatalog.files.Common.CommonResources.AddingF27AnalogIfOptions);
 			}
 		}
 
 		private void DataDictionary_Presetting(object sender, System.EventArgs e)
 		{
-			IBooleanParameter electricalAttenEnum = this.DataDictionary.SafeGet<IBooleanParameter>("Electrical Atten State");
-			electricalAttenEnum.Enabled = true;
+			IBooleanParameter electricalAttenState = this.DataDictionary.SafeGet<IBooleanParameter>("Electrical Atten State");
+			electricalAttenState.Enabled = true;
 		}
 	}
 }
